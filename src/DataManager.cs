@@ -10,7 +10,7 @@ public class DataManager : Singleton<DataManager>
     /// </summary>
     public CharacterSkin GetCharacterSkin(int index)
     {
-        if (index < 0 || index > gameVariables.NumSkin)
+        if (index < 0 || index >= gameVariables.NumSkin)
         {
             return gameVariables.skins[0];
         }

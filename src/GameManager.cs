@@ -1,6 +1,4 @@
 using UnityEngine;
-using DarkTonic.MasterAudio;
-using Utils;
 
 /// <summary>
 /// Owns the state machine and forwards Unity's Update to it.

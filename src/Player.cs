@@ -1,7 +1,6 @@
 using System;
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.Rendering;
 
 /// <summary>
 /// Moves the pair upward at a level-dependent speed and swings the two balls between mirrored sides

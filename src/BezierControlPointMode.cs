@@ -1,0 +1,6 @@
+public enum BezierControlPointMode
+{
+    Free,
+    Aligned,
+    Mirrored
+}
