@@ -114,8 +114,8 @@ public class GeometryUtils
 
     public static Quaternion QuaternionFromRight(Vector2 vec)
     {
-        // Turning vec clockwise first makes local X, not Y, point along vec.
-        return Quaternion.LookRotation(Vector3.forward, RotateRight(vec));
+        // Turning vec counter-clockwise first makes local X, not Y, point along vec.
+        return Quaternion.LookRotation(Vector3.forward, -RotateRight(vec));
     }
 
     public static float AngleAroundAxis(Vector3 dirA, Vector3 dirB, Vector3 axis)
