@@ -74,7 +74,8 @@ public static class Program
     }
 
     /// <summary>
-    /// Each shown screen with its texts and [buttons], then the run, the profile and the camera.
+    /// Each shown screen with its texts and [buttons], the texts over the track, then the run, the
+    /// profile, the camera and the music.
     /// </summary>
     static void Show(TextWriter output)
     {
@@ -99,6 +100,13 @@ public static class Program
             output.WriteLine(line.Replace("\n", " "));
         }
 
+        string texts = "";
+        foreach (TextMeshPro text in UnityEngine.Object.FindObjectsOfType<TextMeshPro>())
+        {
+            texts += " \"" + text.text + "\"";
+        }
+        output.WriteLine("texts over the track:" + texts);
+
         Player player = Singleton<Player>.Instance;
         PlayerStats stats = Singleton<PlayerStats>.Instance;
         Profile profile = Singleton<Profile>.Instance;
@@ -107,5 +115,7 @@ public static class Program
             + "% done, score " + stats.Score + ", coins this run " + stats.CoinCollected);
         output.WriteLine("profile: coins " + profile.Coin + ", level " + profile.Level + ", best score " + profile.HighScore);
         output.WriteLine("camera roll: " + Camera.main.transform.eulerAngles.z.ToString("0"));
+        AudioSource music = Singleton<SoundManager>.Instance.GetComponent<AudioSource>();
+        output.WriteLine("music: " + (music.isPlaying ? music.clip.name : "off"));
     }
 }

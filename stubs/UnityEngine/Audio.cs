@@ -27,7 +27,6 @@ namespace UnityEngine
         [field: SerializeField] public AudioClip clip { get; set; }
         [field: SerializeField] public bool loop { get; set; }
         [field: SerializeField] public float pitch { get; set; } = 1f;
-        [field: SerializeField] public float volume { get; set; } = 1f;
         bool _playing;
         float _startedAt;
 

@@ -221,8 +221,6 @@ namespace UnityEngine
         /// Runs the routine's first step now; the rest resume once a frame (see Engine.Step).
         /// </summary>
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
-
-        public void StopAllCoroutines() => Engine.StopRoutines(this);
     }
 
     public class ScriptableObject : Object

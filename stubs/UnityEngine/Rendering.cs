@@ -4,12 +4,12 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     /// <summary>
-    /// Portrait 1080 × 1920 unless the host sets otherwise.
+    /// Portrait 1080 × 1920.
     /// </summary>
     public static class Screen
     {
-        public static int width { get; set; } = 1080;
-        public static int height { get; set; } = 1920;
+        public static int width { get; } = 1080;
+        public static int height { get; } = 1920;
     }
 
     /// <summary>
@@ -147,8 +147,6 @@ namespace UnityEngine
         /// Made empty on first read.
         /// </summary>
         public Mesh mesh { get => _mesh ?? (_mesh = new Mesh()); set => _mesh = value; }
-
-        public Mesh sharedMesh { get => mesh; set => _mesh = value; }
     }
 
     public class Material : Object
