@@ -60,9 +60,14 @@ public static class Program
         }
     }
 
+    /// <summary>
+    /// Only the shown screen drawn on top, the last in the hierarchy, takes a tap.
+    /// </summary>
     static void Click(string name, TextWriter output)
     {
-        foreach (Button button in UnityEngine.Object.FindObjectsOfType<Button>())
+        BaseUI[] shown = Singleton<UIManager>.Instance.GetComponentsInChildren<BaseUI>();
+        Button[] buttons = shown.Length > 0 ? shown[shown.Length - 1].GetComponentsInChildren<Button>() : new Button[0];
+        foreach (Button button in buttons)
         {
             if (button.name == name)
             {

@@ -2,7 +2,8 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Shakes its object's position with Perlin noise for a short time, then puts it back.
+/// Shakes its object's position with Perlin noise for a short time, by an offset that is taken
+/// away again, so that whatever else moves the object meanwhile keeps its say.
 /// </summary>
 public class PerlinShake : MonoBehaviour
 {
@@ -10,7 +11,6 @@ public class PerlinShake : MonoBehaviour
     public float magnitude = 0.3f;
     public float speed = 20f;
 
-    protected Vector3 _origin;
     protected bool _shaking;
 
     public void PlayShake()
@@ -25,7 +25,7 @@ public class PerlinShake : MonoBehaviour
     IEnumerator Shake()
     {
         _shaking = true;
-        _origin = transform.position;
+        Vector3 offset = Vector3.zero;
         float elapsed = 0f;
         float seed = Random.Range(0f, 100f);
 
@@ -36,11 +36,13 @@ public class PerlinShake : MonoBehaviour
             float damper = 1f - Mathf.Clamp01(elapsed / duration);
             float x = (Mathf.PerlinNoise(seed + elapsed * speed, 0f) * 2f - 1f) * magnitude * damper;
             float y = (Mathf.PerlinNoise(0f, seed + elapsed * speed) * 2f - 1f) * magnitude * damper;
-            transform.position = _origin + new Vector3(x, y, 0f);
+            Vector3 next = new Vector3(x, y, 0f);
+            transform.position = transform.position - offset + next;
+            offset = next;
             yield return null;
         }
 
-        transform.position = _origin;
+        transform.position = transform.position - offset;
         _shaking = false;
     }
 }

@@ -106,6 +106,7 @@ public class PoolDemoTests : BareScene
     {
         AudioSource blip = Prefab<AudioSource>("Blip");
         AudioSource music = Prefab<AudioSource>("Music");
+        music.clip = AudioClip.Create("Music", 441000, 1, 44100, false);
         SpawnPool pool = Build<SpawnPool>("Audio", p =>
         {
             p.prefabs.AddRange(new[] { blip.transform, music.transform });
@@ -121,10 +122,13 @@ public class PoolDemoTests : BareScene
         Assert.Equal(4, blips.Length);
         Assert.All(blips, b => Assert.InRange(b.pitch, 0.7f, 1.4f));
         Assert.Contains(blips, b => b.pitch != 1f);
+        Assert.True(firstMusic.GetComponent<AudioSource>().isPlaying);
         StepTo(2.1f);
         Assert.False(firstMusic.gameObject.activeSelf);
         StepTo(3.1f);
         Assert.True(firstMusic.gameObject.activeSelf);
+        StepTo(5.1f);
+        Assert.False(firstMusic.GetComponent<AudioSource>().isPlaying);
         StepTo(6.2f);
         Assert.Equal(2, Array.FindAll(pool.GetComponentsInChildren<AudioSource>(), a => a.name.StartsWith("Music")).Length);
     }

@@ -40,6 +40,7 @@ public class RewardTests : RunScene
         // LevelCompleted's Init runs on frame 397: the prompt is due on frame 427.
         Assert.DoesNotContain("screen RateUs:", Run("click Play", "wait 422", "show"));
         Assert.Contains("screen RateUs:", Run("wait 10", "show"));
+        Assert.Contains("no button Continue is shown", Run("click Continue"));
 
         string shown = Run("click Rate", "wait 30", "show");
 

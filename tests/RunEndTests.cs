@@ -36,17 +36,20 @@ public class RunEndTests : RunScene
     [Fact]
     public void EarlyDeath_EndsTheRunWithoutReviveAndKeepsAHigherBest()
     {
-        // Level 2's balls left alone die on its first hazard, a third of the way up.
+        // Level 2's balls left alone die on its first hazard, a third of the way up, on frame 173.
         Profile.HighScore = 1000;
         Profile.Level = 2;
 
-        string shown = Run("click Play", "wait 400", "show");
+        string shown = Run("click Play", "wait 175", "show");
 
         Assert.True(Player.IsDead());
         Assert.True(Stats.LevelPercentCompleted < 0.49f);
         Assert.DoesNotContain("screen Revive:", shown);
         Assert.Contains("\"" + Stats.Score + "\" \"1000\"", shown);
         Assert.Equal(1000, Profile.HighScore);
+        // Continue in the death's shake: the menu's camera stays where the menu puts it.
+        Run("click Continue", "wait 60");
+        Assert.Equal(Camera.main.GetComponent<CameraFollow>().mainMenuPosY, Camera.main.transform.position.y, 0.3f);
     }
 
     [Fact]

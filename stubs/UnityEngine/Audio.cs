@@ -19,8 +19,9 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Playing from Play until the clip's length has passed in unscaled time, or until Pause or Stop;
-    /// a looping source plays on. Play always starts from the beginning.
+    /// Playing from Play until the clip's length has passed in unscaled time, or until Pause, Stop or
+    /// its object goes inactive; a looping source plays on. Play always starts from the beginning,
+    /// and a source that holds a clip plays it when its object becomes active.
     /// </summary>
     public class AudioSource : Behaviour
     {
@@ -31,6 +32,19 @@ namespace UnityEngine
         float _startedAt;
 
         public bool isPlaying => _playing && clip != null && (loop || Time.unscaledTime - _startedAt < clip.length);
+
+        void OnEnable()
+        {
+            if (clip != null)
+            {
+                Play();
+            }
+        }
+
+        void OnDisable()
+        {
+            Stop();
+        }
 
         public void Play()
         {
