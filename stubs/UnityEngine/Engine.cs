@@ -77,8 +77,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Brings a component's messages in line with its state: Awake the first time its object is
-        /// active in the hierarchy, then OnEnable or OnDisable as it goes live (active and enabled) or
-        /// not; going live the first time queues its Start.
+        /// active in the hierarchy, then OnEnable or OnDisable as it goes live (active in the
+        /// hierarchy) or not; going live the first time queues its Start.
         /// </summary>
         internal static void Sync(Component c)
         {
@@ -91,7 +91,7 @@ namespace UnityEngine
                 c._awake = true;
                 Send(c, "Awake");
             }
-            bool live = c._gameObject.activeInHierarchy && c.IsEnabled && !c._destroyed;
+            bool live = c._gameObject.activeInHierarchy && !c._destroyed;
             if (live == c._live)
             {
                 return;
@@ -407,7 +407,6 @@ namespace UnityEngine
         static bool s_down;
         static bool s_up;
 
-        public static bool GetMouseButton(int button) => button == 0 && s_held;
         public static bool GetMouseButtonDown(int button) => button == 0 && s_down;
         public static bool GetMouseButtonUp(int button) => button == 0 && s_up;
 

@@ -188,8 +188,6 @@ namespace UnityEngine
 
         public string tag { get => _gameObject.tag; set => _gameObject.tag = value; }
 
-        internal virtual bool IsEnabled => true;
-
         public bool CompareTag(string tag) => _gameObject.CompareTag(tag);
         public T GetComponent<T>() => _gameObject.GetComponent<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentsInChildren<T>(includeInactive);
@@ -197,22 +195,6 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        [SerializeField] bool _enabled = true;
-
-        public bool enabled
-        {
-            get { return _enabled; }
-            set
-            {
-                if (_enabled != value)
-                {
-                    _enabled = value;
-                    Engine.Sync(this);
-                }
-            }
-        }
-
-        internal override bool IsEnabled => _enabled;
     }
 
     public class MonoBehaviour : Behaviour

@@ -65,8 +65,6 @@ namespace UnityEngine
 
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o._destroyed;
 
-        public static implicit operator bool(Object exists) => !IsNull(exists);
-
         public static bool operator ==(Object a, Object b)
         {
             bool aNull = IsNull(a);
@@ -78,7 +76,6 @@ namespace UnityEngine
 
         public override bool Equals(object other) => ReferenceEquals(this, other);
         public override int GetHashCode() => base.GetHashCode();
-        public override string ToString() => name + " (" + GetType().FullName + ")";
 
         /// <summary>
         /// Copies a GameObject's whole hierarchy (or the one a component is on), then wakes the copy

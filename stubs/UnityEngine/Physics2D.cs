@@ -68,7 +68,8 @@ namespace UnityEngine
         public Vector2[] points;
 
         /// <summary>
-        /// Touching counts. Edge against edge is never tested.
+        /// Touching counts. Only a circle is tested against another shape: only the balls' circles
+        /// carry a body, and OverlapCircleAll tests a circle.
         /// </summary>
         public static bool Overlap(Shape2D a, Shape2D b)
         {
@@ -88,24 +89,14 @@ namespace UnityEngine
                     Mathf.Clamp(a.center.y, b.center.y - b.half.y, b.center.y + b.half.y));
                 return (a.center - nearest).sqrMagnitude <= a.radius * a.radius;
             }
-            if (a.kind == Box && b.kind == Box)
-            {
-                return Mathf.Abs(a.center.x - b.center.x) <= a.half.x + b.half.x
-                    && Mathf.Abs(a.center.y - b.center.y) <= a.half.y + b.half.y;
-            }
-            if (b.kind != Edge || a.kind == Edge)
+            if (a.kind != Circle || b.kind != Edge)
             {
                 return false;
             }
             int last = b.points.Length - 1;
             for (int i = 0; i < Mathf.Max(last, Mathf.Min(b.points.Length, 1)); i++)
             {
-                Vector2 p = b.points[i];
-                Vector2 q = b.points[Mathf.Min(i + 1, last)];
-                bool hit = a.kind == Circle
-                    ? SegmentDistanceSqr(a.center, p, q) <= a.radius * a.radius
-                    : SegmentHitsBox(p, q, a.center - a.half, a.center + a.half);
-                if (hit)
+                if (SegmentDistanceSqr(a.center, b.points[i], b.points[Mathf.Min(i + 1, last)]) <= a.radius * a.radius)
                 {
                     return true;
                 }
@@ -119,39 +110,6 @@ namespace UnityEngine
             float length = d.sqrMagnitude;
             float t = length > 0f ? Mathf.Clamp01(((c.x - p.x) * d.x + (c.y - p.y) * d.y) / length) : 0f;
             return (c - (p + d * t)).sqrMagnitude;
-        }
-
-        /// <summary>
-        /// Clips the segment to the box one axis at a time.
-        /// </summary>
-        static bool SegmentHitsBox(Vector2 p, Vector2 q, Vector2 min, Vector2 max)
-        {
-            float t0 = 0f;
-            float t1 = 1f;
-            for (int axis = 0; axis < 2; axis++)
-            {
-                float start = axis == 0 ? p.x : p.y;
-                float delta = axis == 0 ? q.x - p.x : q.y - p.y;
-                float lo = axis == 0 ? min.x : min.y;
-                float hi = axis == 0 ? max.x : max.y;
-                if (Mathf.Abs(delta) < 1e-12f)
-                {
-                    if (start < lo || start > hi)
-                    {
-                        return false;
-                    }
-                    continue;
-                }
-                float ta = (lo - start) / delta;
-                float tb = (hi - start) / delta;
-                t0 = Mathf.Max(t0, Mathf.Min(ta, tb));
-                t1 = Mathf.Min(t1, Mathf.Max(ta, tb));
-                if (t0 > t1)
-                {
-                    return false;
-                }
-            }
-            return true;
         }
     }
 

@@ -13,14 +13,6 @@ namespace UnityEngine
         public static void LogWarning(object message) => Console.Out.WriteLine(Text(message));
         public static void LogError(object message) => Console.Out.WriteLine("Error: " + Text(message));
 
-        public static void DrawLine(Vector3 start, Vector3 end)
-        {
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f, bool depthTest = true)
-        {
-        }
-
         static string Text(object message) => message == null ? "Null" : message.ToString();
     }
 

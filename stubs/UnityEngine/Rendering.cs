@@ -146,7 +146,7 @@ namespace UnityEngine
         /// <summary>
         /// Made empty on first read.
         /// </summary>
-        public Mesh mesh { get => _mesh ?? (_mesh = new Mesh()); set => _mesh = value; }
+        public Mesh mesh => _mesh ?? (_mesh = new Mesh());
     }
 
     public class Material : Object
@@ -187,7 +187,6 @@ namespace UnityEngine
     public class SpriteRenderer : Renderer
     {
         [field: SerializeField] public Sprite sprite { get; set; }
-        [field: SerializeField] public Color color { get; set; } = Color.white;
     }
 
     public class TrailRenderer : Renderer
@@ -203,9 +202,7 @@ namespace UnityEngine
 
     public enum ParticleSystemShapeType
     {
-        Sphere = 0,
         Cone = 4,
-        Box = 5,
         Mesh = 6
     }
 

@@ -32,13 +32,13 @@ namespace UnityEngine
             set => localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
         }
 
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 eulerAngles => rotation.eulerAngles;
 
         /// <summary>
         /// Unlike Unity, setting the parent keeps the local values, so the world position follows the
         /// new parent.
         /// </summary>
-        public Transform parent { get => _parent; set => SetParent(value); }
+        public Transform parent { set => SetParent(value); }
 
         /// <summary>
         /// Keeps the local values whatever worldPositionStays says (see parent).

@@ -34,7 +34,7 @@ namespace UnityEngine.UI
     /// </summary>
     public class Button : Behaviour
     {
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+        public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
 
         public class ButtonClickedEvent : UnityEvent
         {
