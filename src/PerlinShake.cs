@@ -39,7 +39,13 @@ public class PerlinShake : MonoBehaviour
             Vector3 next = new Vector3(x, y, 0f);
             transform.position = transform.position - offset + next;
             offset = next;
+            Vector3 shaken = transform.position;
             yield return null;
+            if (transform.position != shaken)
+            {
+                // Put elsewhere by another mover, which took the offset away with it.
+                offset = Vector3.zero;
+            }
         }
 
         transform.position = transform.position - offset;

@@ -49,7 +49,7 @@ public class RunEndTests : RunScene
         Assert.Equal(1000, Profile.HighScore);
         // Continue in the death's shake: the menu's camera stays where the menu puts it.
         Run("click Continue", "wait 60");
-        Assert.Equal(Camera.main.GetComponent<CameraFollow>().mainMenuPosY, Camera.main.transform.position.y, 0.3f);
+        Assert.Equal(Camera.main.GetComponent<CameraFollow>().mainMenuPosY, Camera.main.transform.position.y, 0.001f);
     }
 
     [Fact]
