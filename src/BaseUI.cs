@@ -14,12 +14,12 @@ public class BaseUI : MonoBehaviour
     public virtual void FadeIn()
     {
         gameObject.SetActive(true);
-        DOVirtual.DelayedCall(fadeInTime, FadeInEnd).SetUpdate(isIndependentUpdate: true);
+        DOVirtual.DelayedCall(fadeInTime, FadeInEnd);
     }
 
     public virtual void FadeOut()
     {
-        DOVirtual.DelayedCall(fadeOutTime, FadeOutEnd).SetUpdate(isIndependentUpdate: true);
+        DOVirtual.DelayedCall(fadeOutTime, FadeOutEnd);
     }
 
     public virtual void FadeInEnd()

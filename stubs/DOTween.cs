@@ -57,10 +57,6 @@ namespace DG.Tweening
         }
     }
 
-    public class Tweener : Tween
-    {
-    }
-
     public static class TweenSettingsExtensions
     {
         public static T SetEase<T>(this T tween, Ease ease) where T : Tween
@@ -84,23 +80,26 @@ namespace DG.Tweening
 
     public static class DOVirtual
     {
-        public static Tweener Float(float from, float to, float duration, TweenCallback<float> onVirtualUpdate)
+        public static Tween Float(float from, float to, float duration, TweenCallback<float> onVirtualUpdate)
         {
-            return TweenRunner.Add(new Tweener { duration = duration, setter = t => onVirtualUpdate(from + (to - from) * t) });
+            return TweenRunner.Add(new Tween { duration = duration, setter = t => onVirtualUpdate(from + (to - from) * t) });
         }
 
-        public static Tween DelayedCall(float delay, TweenCallback callback, bool ignoreTimeScale = true)
+        /// <summary>
+        /// On unscaled time, as DOTween's delayed calls are by default.
+        /// </summary>
+        public static Tween DelayedCall(float delay, TweenCallback callback)
         {
-            return TweenRunner.Add(new Tween { duration = delay, isIndependentUpdate = ignoreTimeScale, onComplete = callback });
+            return TweenRunner.Add(new Tween { duration = delay, isIndependentUpdate = true, onComplete = callback });
         }
     }
 
     public static class ShortcutExtensions
     {
-        public static Tweener DOFade(this Image target, float endValue, float duration)
+        public static Tween DOFade(this Image target, float endValue, float duration)
         {
             float from = target.color.a;
-            return TweenRunner.Add(new Tweener
+            return TweenRunner.Add(new Tween
             {
                 duration = duration,
                 setter = t =>
@@ -112,10 +111,10 @@ namespace DG.Tweening
             });
         }
 
-        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tween DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
         {
             float from = target.localPosition.y;
-            return TweenRunner.Add(new Tweener
+            return TweenRunner.Add(new Tween
             {
                 duration = duration,
                 setter = t =>
@@ -127,10 +126,10 @@ namespace DG.Tweening
             });
         }
 
-        public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
+        public static Tween DOScale(this Transform target, Vector3 endValue, float duration)
         {
             Vector3 from = target.localScale;
-            return TweenRunner.Add(new Tweener { duration = duration, setter = t => target.localScale = from + (endValue - from) * t });
+            return TweenRunner.Add(new Tween { duration = duration, setter = t => target.localScale = from + (endValue - from) * t });
         }
     }
 

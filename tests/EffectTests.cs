@@ -60,17 +60,12 @@ public class EffectTests : BareScene
     [Fact]
     public void UnscaledTimeParticle_PlaysOnWhileTimeIsStopped()
     {
-        ParticleSystem fx = Build<ParticleSystem>("Fx", p =>
-        {
-            ParticleSystem.MainModule main = p.main;
-            main.duration = 1f;
-            p.gameObject.AddComponent<UnscaledTimeParticle>();
-        });
+        ParticleSystem fx = Build<ParticleSystem>("Fx", p => p.gameObject.AddComponent<UnscaledTimeParticle>());
 
-        StepTo(0.6f);
+        StepTo(4.6f);
         Assert.True(fx.IsAlive());
         Time.timeScale = 0f;
-        StepTo(1.1f);
+        StepTo(5.1f);
 
         Assert.False(fx.IsAlive());
     }

@@ -75,8 +75,6 @@ public class PoolDemoTests : BareScene
     public void ParticleWaitTest_WaitsWhileAlive_ThenSpawnsOneDespawnedAfterTwoSeconds()
     {
         ParticleSystem spark = Prefab<ParticleSystem>("Spark");
-        ParticleSystem.MainModule main = spark.main;
-        main.duration = 4f;
         SpawnPool pool = Pool("Particles", spark);
         Build<ParticleWaitTest>("Test", t =>
         {

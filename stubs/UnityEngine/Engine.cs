@@ -91,7 +91,7 @@ namespace UnityEngine
                 c._awake = true;
                 Send(c, "Awake");
             }
-            bool live = c._gameObject.activeInHierarchy && !c._destroyed;
+            bool live = c._gameObject.activeInHierarchy;
             if (live == c._live)
             {
                 return;

@@ -1,13 +1,12 @@
 // Stand-in for Unity's engine (UnityEngine): the base Object, with Instantiate, Destroy and Find.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
 namespace UnityEngine
 {
     /// <summary>
-    /// A destroyed object compares equal to null and converts to false, as in Unity.
+    /// A destroyed object compares equal to null, as in Unity.
     /// </summary>
     public class Object
     {
@@ -80,17 +79,11 @@ namespace UnityEngine
         /// <summary>
         /// Copies a GameObject's whole hierarchy (or the one a component is on), then wakes the copy
         /// if its root is active. Fields are copied as Unity serializes them: public and
-        /// [SerializeField] ones; references into the copied hierarchy point at the copy.
+        /// [SerializeField] ones; a reference into the copied hierarchy points at the copy.
         /// </summary>
         static Object Clone(Object original, bool place, Vector3 position, Quaternion rotation)
         {
-            GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-            if (source == null)
-            {
-                Object copy = (Object)original.MemberwiseClone();
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
+            GameObject source = original as GameObject ?? ((Component)original).gameObject;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject root = CopyTree(source, null, map);
             root.name = source.name + "(Clone)";
@@ -152,54 +145,11 @@ namespace UnityEngine
                     bool serialized = field.IsPublic || field.IsDefined(typeof(SerializeField), false);
                     if (serialized && !field.IsInitOnly && !field.IsDefined(typeof(NonSerializedAttribute), false))
                     {
-                        field.SetValue(to, Remap(field.GetValue(from), map));
+                        object value = field.GetValue(from);
+                        field.SetValue(to, value is Object o && map.TryGetValue(o, out Object mapped) ? mapped : value);
                     }
                 }
             }
-        }
-
-        /// <summary>
-        /// An array or List that holds a reference into the copied hierarchy is copied too.
-        /// </summary>
-        static object Remap(object value, Dictionary<Object, Object> map)
-        {
-            if (value is Object o)
-            {
-                return map.TryGetValue(o, out Object mapped) ? mapped : value;
-            }
-            Type type = value?.GetType();
-            Type element = type == null ? null
-                : type.IsArray ? type.GetElementType()
-                : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0]
-                : null;
-            if (element == null || element.IsValueType)
-            {
-                return value;
-            }
-            IList list = (IList)value;
-            bool refers = false;
-            foreach (object item in list)
-            {
-                refers |= item is Object e && map.ContainsKey(e);
-            }
-            if (!refers)
-            {
-                return value;
-            }
-            IList copy = type.IsArray ? (IList)((Array)value).Clone() : (IList)Activator.CreateInstance(type);
-            for (int i = 0; i < list.Count; i++)
-            {
-                object item = list[i] is Object e && map.TryGetValue(e, out Object mapped) ? mapped : list[i];
-                if (type.IsArray)
-                {
-                    copy[i] = item;
-                }
-                else
-                {
-                    copy.Add(item);
-                }
-            }
-            return copy;
         }
     }
 }

@@ -208,12 +208,11 @@ namespace UnityEngine
 
     /// <summary>
     /// Plays on becoming active (play on awake) and counts its own time with Time.deltaTime; it is
-    /// alive while playing and less than main.duration has passed since Play. Emits nothing.
+    /// alive while playing and less than its 5 s duration has passed since Play. Emits nothing.
     /// </summary>
     public class ParticleSystem : Component
     {
         [SerializeField] MinMaxGradient _startColor = Color.white;
-        [SerializeField] float _duration = 5f;
         [SerializeField] bool _shapeEnabled = true;
         [SerializeField] ParticleSystemShapeType _shapeType = ParticleSystemShapeType.Cone;
         [SerializeField] Mesh _shapeMesh;
@@ -222,7 +221,7 @@ namespace UnityEngine
 
         public MainModule main => new MainModule(this);
         public ShapeModule shape => new ShapeModule(this);
-        public bool isPlaying => _playing && _time < _duration;
+        public bool isPlaying => _playing && _time < 5f;
 
         public bool IsAlive(bool withChildren = true)
         {
@@ -311,7 +310,6 @@ namespace UnityEngine
             }
 
             public MinMaxGradient startColor { get => _system._startColor; set => _system._startColor = value; }
-            public float duration { get => _system._duration; set => _system._duration = value; }
         }
 
         /// <summary>
