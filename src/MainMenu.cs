@@ -9,7 +9,8 @@ public class MainMenu : GameState
     {
         base.OnEnter();
         Debug.Log("MainMenu OnEnter");
-        // InitLevel spawns pooled objects; only GamePlay clears the pool first.
+        // The last run's pooled objects go back before InitLevel spawns this level's.
+        Singleton<ObjectManager>.Instance.Init();
         Singleton<ChunkManager>.Instance.InitLevel();
         Singleton<Player>.Instance.ResetPosition();
         Singleton<CameraFollow>.Instance.SetMainMenuPos();

@@ -19,7 +19,7 @@ public class Radiate : Obstacle
     {
         base.Tick(dt);
         // Triggers once its y is below player y plus 5.5; the trigger stays set.
-        if (!_lost && transform.localPosition.y < Singleton<Player>.Instance.PositionY + _activeDistance)
+        if (!_lost && transform.position.y < Singleton<Player>.Instance.PositionY + _activeDistance)
         {
             _lost = true;
         }
@@ -40,9 +40,9 @@ public class Radiate : Obstacle
         _targetPos = new Vector3(_startPos.x + _distanceX * Mathf.Sin(_sine), _startPos.y + _distanceY * Mathf.Sin(_sine), _startPos.z);
         _pos = transform.localPosition;
 
-        // Lerp factor speed·dt chases the target; local position is written to world position.
+        // Lerp factor speed·dt chases the target, all in the parent's space.
         _pos = Vector3.Lerp(_pos, _targetPos, _speed * dt);
-        transform.position = _pos;
+        transform.localPosition = _pos;
     }
 
     protected virtual void OnDrawGizmos()

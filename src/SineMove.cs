@@ -21,7 +21,7 @@ public class SineMove : Radiate
         _pos = transform.localPosition;
 
         _pos = Vector3.Lerp(_pos, _targetPos, _speed * dt);
-        transform.position = _pos;
+        transform.localPosition = _pos;
     }
 
     protected override void OnDrawGizmos()

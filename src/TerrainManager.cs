@@ -116,6 +116,20 @@ public class TerrainManager : Singleton<TerrainManager>
             LastUsedKeypointIndex = 0;
         }
 
+        // The next sequence goes in once the camera comes within spawnCustomSequenceAheadOffset of
+        // the end of the last one.
+        if (Camera.main.transform.position.x + spawnCustomSequenceAheadOffset > m_NextSequenceInsertPosition)
+        {
+            InsertCustomSequence();
+        }
+
+        // The next mesh is drawn once the camera comes within spawnTerrainAheadOffset of the end of
+        // the last one, so the mesh under the camera stays in place.
+        if (Camera.main.transform.position.x + spawnTerrainAheadOffset <= lastGenerateVertex.x)
+        {
+            return;
+        }
+
         //draw new mesh
         int startIndex = m_LastUsedKeypointIndex + 1;
 		int endIndex = startIndex + 20 < keypoints.EndIndex ? startIndex + 20 : keypoints.EndIndex;
@@ -281,8 +295,8 @@ public class TerrainManager : Singleton<TerrainManager>
     }
 
     /// <summary>
-    /// customSequences must hold at least one sequence. Adding writes startPoint, x, y and index
-    /// into the chosen sequence's own Keypoint objects.
+    /// customSequences must hold at least one sequence. The chosen sequence's own Keypoint objects
+    /// are left as they are.
     /// </summary>
     private void InsertCustomSequence() {
         CustomSequence custom = null;
@@ -303,7 +317,9 @@ public class TerrainManager : Singleton<TerrainManager>
 
         if(custom != null)
         {
-            keypoints.Add(ref custom.keypoints);
+            // Copies, so a sequence that goes in again leaves its earlier keypoints where they are.
+            List<Keypoint> copies = custom.keypoints.ConvertAll(key => key.Clone());
+            keypoints.Add(ref copies);
         }
         
         m_NextSequenceInsertPosition = keypoints.LastUsedPosition.x;

@@ -85,7 +85,7 @@ public class UIGameOver : MovePopup
         {
             Singleton<FBAnalytics>.Instance.TrackWatchVideoAds(VideoLocation.FreeCoinAtGameOver.ToString());
             Singleton<SoundManager>.Instance.PlayOneShot(SoundType.UIClick);
-            Singleton<UnityAdsManager>.Instance.ShowRewardedVideo(VideoLocation.FreeCoinAtSkin);
+            Singleton<UnityAdsManager>.Instance.ShowRewardedVideo(VideoLocation.FreeCoinAtGameOver);
         }
         else
         {

@@ -1,4 +1,5 @@
 using System.Linq;
+using PathologicalGames;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -113,12 +114,19 @@ public class PlayTests : RunScene
         Assert.InRange(Mathf.Abs(Camera.main.transform.eulerAngles.z), 179.9f, 180.1f);
     }
 
-    [Fact]
-    public void MovingObstacles_StartOnlyOnceThePlayerIsNear()
+    /// <summary>
+    /// Also with the pool, which holds the obstacles, raised: they wake and move by where they
+    /// stand.
+    /// </summary>
+    [Theory]
+    [InlineData(0f)]
+    [InlineData(10f)]
+    public void MovingObstacles_StartOnlyOnceThePlayerIsNear(float poolY)
     {
         // Level 3: a Radiate at (-2.7, 21), wakes below player y + 5.5; a SineMove at (2.7, 30),
         // below player y + 6.5.
         Profile.Level = 3;
+        PoolManager.Pools[Constant.POOL_OBJECTS].transform.position = new Vector3(0f, poolY, 0f);
         Run("click Play", "wait 132");
         Transform radiate = Object.FindObjectsOfType<Radiate>().Single(o => o.transform.position.y == 21f).transform;
         Transform sine = Object.FindObjectOfType<SineMove>().transform;
@@ -131,6 +139,8 @@ public class PlayTests : RunScene
         // Player y 24.0: within 6.5 of the SineMove, not yet within 5.5.
         Run("wait 46");
         Assert.True(sine.position.x < 2.69f);
+        Assert.Equal(21f, radiate.position.y);
+        Assert.Equal(30f, sine.position.y);
         Assert.False(Player.IsDead());
     }
 

@@ -50,6 +50,9 @@ public class RunEndTests : RunScene
         // Continue in the death's shake: the menu's camera stays where the menu puts it.
         Run("click Continue", "wait 60");
         Assert.Equal(Camera.main.GetComponent<CameraFollow>().mainMenuPosY, Camera.main.transform.position.y, 0.001f);
+        // The menu's track is level 2's alone: the run's leftovers went back to the pool.
+        Assert.Equal(2, Active<Obstacle>());
+        Assert.Equal(8, Active<Coin>());
     }
 
     [Fact]

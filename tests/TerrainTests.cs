@@ -5,13 +5,17 @@ using Xunit;
 public class TerrainTests : BareScene
 {
     /// <summary>
-    /// From (0, 5): flat to x 4, then up 2 to (8, 7), a vertex every unit.
+    /// From (0, 5): flat to x 4, then up 2 to (8, 7), a vertex every unit; the next sequence goes in
+    /// once the camera, at x 0, is within 5 of the end, and is drawn once it is within 1.
     /// </summary>
     static TerrainManager Terrain()
     {
+        Build<Camera>("Camera", c => c.tag = "MainCamera");
         return Build<TerrainManager>("Terrain", t =>
         {
             t.keypointOrigin = V(0f, 5f);
+            t.spawnCustomSequenceAheadOffset = 5f;
+            t.spawnTerrainAheadOffset = 1f;
             t.meshGenerator1 = Build<MeshGenerator>("Mesh1");
             t.meshGenerator2 = Build<MeshGenerator>("Mesh2");
             List<Keypoint> keypoints = new List<Keypoint> { new Keypoint(4f, 0f, Shape.SineInOut), new Keypoint(4f, 2f, Shape.SineInOut) };
@@ -42,6 +46,18 @@ public class TerrainTests : BareScene
         Assert.Equal(10, edge.Length);
         Near(V(8f, 6.5f), edge[9]);
         Assert.Empty(other.GetComponent<MeshFilter>().mesh.vertices);
+
+        // The camera at x 4 comes within 5 of the end: the sequence goes in again, from (8, 7),
+        // leaving the first in place; at x 7.5 it is drawn on the other generator.
+        Camera.main.transform.position = V(4f, 0f);
+        Engine.Step(1f / 60f);
+        Assert.Equal(4, terrain.keypoints.Length);
+        Near(V(8f, 7f), terrain.keypoints[1].endPoint);
+        Near(V(16f, 9f), terrain.keypoints[3].endPoint);
+        Assert.Empty(other.GetComponent<MeshFilter>().mesh.vertices);
+        Camera.main.transform.position = V(7.5f, 0f);
+        Engine.Step(1f / 60f);
+        Near(V(16f, 9f), other.GetComponent<MeshFilter>().mesh.vertices[18]);
     }
 
     [Fact]

@@ -6,7 +6,6 @@ using UnityEngine;
 public enum VideoLocation
 {
     FreeCoinAtGameOver,
-    FreeCoinAtSkin,
     Revive
 }
 
