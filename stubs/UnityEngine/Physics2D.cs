@@ -94,7 +94,7 @@ namespace UnityEngine
                 return false;
             }
             int last = b.points.Length - 1;
-            for (int i = 0; i < Mathf.Max(last, Mathf.Min(b.points.Length, 1)); i++)
+            for (int i = 0; i < b.points.Length; i++)
             {
                 if (SegmentDistanceSqr(a.center, b.points[i], b.points[Mathf.Min(i + 1, last)]) <= a.radius * a.radius)
                 {
