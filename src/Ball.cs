@@ -65,12 +65,12 @@ public class Ball : MonoBehaviour, ITick
     void OnTriggerEnter2D(Collider2D other)
     {
         // Obstacle and wall hits are checked first; "EndWall" completes the level.
-        if (other.CompareTag("Obstacle") || other.CompareTag("Wall"))
+        if (other.CompareTag(Constant.TAG_OBSTACLE) || other.CompareTag(Constant.TAG_WALL))
         {
             Singleton<Player>.Instance.Die();
             return;
         }
-        if (other.CompareTag("EndWall"))
+        if (other.CompareTag(Constant.TAG_END_WALL))
         {
             Singleton<Player>.Instance.Completed();
         }

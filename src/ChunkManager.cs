@@ -90,7 +90,7 @@ public class ChunkManager : Singleton<ChunkManager>
         foreach (SpinnerData spinnerData in levelData.spinnerDatas)
         {
             Vector3 spinnerPos = new Vector3(0f, spinnerData.posY, 0f);
-            Transform spinnerTrans = ObjectFactory.Spawn("Spinner", spinnerPos, Quaternion.identity);
+            Transform spinnerTrans = ObjectFactory.Spawn(Constant.OBJ_SPINNER, spinnerPos, Quaternion.identity);
 
             spinnerTrans.GetComponent<Spinner>().TargetZ = spinnerData.rotationZ;
             spinnerTrans.GetComponent<Spinner>().Init(spinnerPos);
@@ -208,7 +208,7 @@ public class ChunkManager : Singleton<ChunkManager>
 
     void SpawnCoin(EntityData entityData)
     {
-        Coin coin = ObjectFactory.SpawnCoin("Coin");
+        Coin coin = ObjectFactory.SpawnCoin(Constant.OBJ_COIN);
 
         // Coin positions are chunk-local plus the current base height.
         coin.transform.position = entityData.position + Vector3.up * _mapHeight;

@@ -29,14 +29,14 @@ public class Coin : Entity
         {
             return;
         }
-        if (collision.CompareTag("Player"))
+        if (collision.CompareTag(Constant.TAG_PLAYER))
         {
             _collected = true;
             Singleton<Player>.Instance.CoinCollected();
 
-            ObjectFactory.Spawn("FxCoinCollected", transform.position + 0.5f * Vector3.up, Quaternion.identity);
+            ObjectFactory.Spawn(Constant.OBJ_FX_COIN_COLLECTED, transform.position + 0.5f * Vector3.up, Quaternion.identity);
 
-            Transform textTrans = ObjectFactory.Spawn("TextSprite", transform.position + 1.5f * Vector3.up, Quaternion.identity);
+            Transform textTrans = ObjectFactory.Spawn(Constant.OBJ_TEXT_SPRITE, transform.position + 1.5f * Vector3.up, Quaternion.identity);
             // The shown amount is scorePerCoin, matching how PlayerStats scores coins.
             textTrans.GetComponent<TextSprite>().SetText("+" + Singleton<DataManager>.Instance.gameVariables.scorePerCoin);
 

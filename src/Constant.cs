@@ -1,8 +1,5 @@
 public class Constant
 {
-    /// <summary>
-    /// Must match the pool name written out in TimeToLive.
-    /// </summary>
     public const string POOL_OBJECTS = "Objects";
 
     public const string OBJ_COIN = "Coin";

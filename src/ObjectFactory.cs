@@ -8,7 +8,7 @@ public class ObjectFactory
 {
     public static Coin SpawnCoin(string name)
     {
-        return PoolManager.Pools["Objects"].Spawn(name).GetComponent<Coin>();
+        return PoolManager.Pools[Constant.POOL_OBJECTS].Spawn(name).GetComponent<Coin>();
     }
 
     /// <summary>
@@ -16,12 +16,12 @@ public class ObjectFactory
     /// </summary>
     public static Obstacle SpawnObstacle(string name)
     {
-        return PoolManager.Pools["Objects"].Spawn(name).GetComponent<Obstacle>();
+        return PoolManager.Pools[Constant.POOL_OBJECTS].Spawn(name).GetComponent<Obstacle>();
     }
 
     public static Obstacle SpawnObstacle(string name, Vector3 pos, Quaternion rotation)
     {
-        Obstacle obs = PoolManager.Pools["Objects"].Spawn(name).GetComponent<Obstacle>();
+        Obstacle obs = PoolManager.Pools[Constant.POOL_OBJECTS].Spawn(name).GetComponent<Obstacle>();
         obs.transform.position = pos;
         obs.transform.rotation = rotation;
         return obs;
@@ -29,7 +29,7 @@ public class ObjectFactory
 
     public static void Despawn(Transform trans)
     {
-        PoolManager.Pools["Objects"].Despawn(trans);
+        PoolManager.Pools[Constant.POOL_OBJECTS].Despawn(trans);
     }
 
     /// <summary>
@@ -38,12 +38,12 @@ public class ObjectFactory
     /// </summary>
     public static void DespawnAll()
     {
-        PoolManager.Pools["Objects"].DespawnAll();
+        PoolManager.Pools[Constant.POOL_OBJECTS].DespawnAll();
     }
 
     public static Transform Spawn(string name, Vector3 pos, Quaternion rotation)
     {
-        Transform trans = PoolManager.Pools["Objects"].Spawn(name);
+        Transform trans = PoolManager.Pools[Constant.POOL_OBJECTS].Spawn(name);
         trans.position = pos;
         trans.rotation = rotation;
         return trans;

@@ -81,7 +81,7 @@ public class Obstacle : Entity
             return;
         }
         Debug.Log("OnCollider " + collision.tag);
-        if (collision.CompareTag("Player"))
+        if (collision.CompareTag(Constant.TAG_PLAYER))
         {
             _active = false;
             Singleton<ObjectManager>.Instance.RemoveObstacle(this);

@@ -326,7 +326,7 @@ public class Player : Singleton<Player>, ITick
 
     private void DespawnNeighboor()
     {
-        var layerMask = LayerMask.GetMask("Obstacle");
+        var layerMask = LayerMask.GetMask(Constant.LAYER_OBSTACLE);
         var collider2Ds = Physics2D.OverlapCircleAll(transform.position, 2.5f, layerMask);
         foreach (var col in collider2Ds)
         {

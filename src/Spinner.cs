@@ -44,7 +44,7 @@ public class Spinner : Entity
         {
             return;
         }
-        if (collision.CompareTag("Player"))
+        if (collision.CompareTag(Constant.TAG_PLAYER))
         {
             _collected = true;
 

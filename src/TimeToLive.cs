@@ -57,8 +57,7 @@ public class TimeToLive : MonoBehaviour
             }
             else if (usingPool)
             {
-                // Same pool name as Constant.POOL_OBJECTS.
-                PoolManager.Pools["Objects"].Despawn(this.transform);
+                PoolManager.Pools[Constant.POOL_OBJECTS].Despawn(this.transform);
             }
             else
             {
@@ -77,7 +76,7 @@ public class TimeToLive : MonoBehaviour
             }
             else if (usingPool)
             {
-                PoolManager.Pools["Objects"].Despawn(this.transform);
+                PoolManager.Pools[Constant.POOL_OBJECTS].Despawn(this.transform);
             }
             else
             {
