@@ -16,14 +16,14 @@ public class DeleteAndCreateInSameFrame : MonoBehaviour {
 	{
 		while (true)
 		{
-			var pool = (SpawnPool)Instantiate(poolPrefab);
+			var pool = Instantiate(poolPrefab);
 			yield return new WaitForSeconds(2);
 
 			// The pool is destroyed and a same-named one is instantiated with no yield between, so
 			// both happen in one frame.
 			PoolManager.Pools.Destroy(pool.poolName);
 
-			pool = (SpawnPool)Instantiate(poolPrefab);
+			pool = Instantiate(poolPrefab);
 			yield return new WaitForSeconds(2);
 
 			// Removes every pool, not only the ones made here.

@@ -16,22 +16,22 @@ public class Utilities : MonoBehaviour
         }
         else if (type == Shape.SineIn)
         {
-            return -c * Mathf.Cos(t / d * ((float)System.Math.PI / 2f)) + c + b;
+            return -c * Mathf.Cos(t / d * (Mathf.PI / 2f)) + c + b;
         }
         else if (type == Shape.SineOut)
         {
-            return c * Mathf.Sin(t / d * ((float)System.Math.PI / 2f)) + b;
+            return c * Mathf.Sin(t / d * (Mathf.PI / 2f)) + b;
         }
         else if (type == Shape.SineOutBack)
         {
             // Rises to b+c at half the duration and returns to b at t=d.
             if (t < (d / 2.0f))
             {
-                return c * Mathf.Sin((t * 2f) / d * ((float)System.Math.PI / 2f)) + b;
+                return c * Mathf.Sin((t * 2f) / d * (Mathf.PI / 2f)) + b;
             }
             else
             {
-                return c * Mathf.Sin(((d - t) * 2f) / d * ((float)System.Math.PI / 2f)) + b;
+                return c * Mathf.Sin(((d - t) * 2f) / d * (Mathf.PI / 2f)) + b;
             }
         }
         else if (type == Shape.CircInOut)
@@ -68,7 +68,7 @@ public class Utilities : MonoBehaviour
 
             if ((t = t / (d / 2f)) < 1f)
             {
-                return (float)c / 2 * Mathf.Pow(2, 10 * (t - 1f)) + b;
+                return c / 2 * Mathf.Pow(2, 10 * (t - 1f)) + b;
             }
             return c / 2f * (-Mathf.Pow(2, -10 * (t -= 1)) + 2) + b;
         }
@@ -148,7 +148,7 @@ public class Utilities : MonoBehaviour
         else
         {
             // Any other shape behaves as SineInOut.
-            return -c / 2f * (Mathf.Cos(3.141593f * t / d) - 1) + b;
+            return -c / 2f * (Mathf.Cos(Mathf.PI * t / d) - 1) + b;
         }
     }
 
@@ -167,11 +167,11 @@ public class Utilities : MonoBehaviour
 
         if (eulerAngle.z < 90)
         {
-            angle = (float)eulerAngle.x;
+            angle = eulerAngle.x;
         }
         else
         {
-            angle = (float)(180 - eulerAngle.x);
+            angle = 180 - eulerAngle.x;
         }
 
         // Keeps the result nonnegative by adding a full turn.
