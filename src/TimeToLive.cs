@@ -25,18 +25,17 @@ public class TimeToLive : MonoBehaviour
 
     bool IsOutsideCamera()
     {
-        // This is a position in screen pixels, which is why it is compared against Screen.width
-        // and Screen.height.
-        Vector2 viewportPosition = (Vector2)Camera.main.WorldToScreenPoint(this.transform.position);
+        // In screen pixels, so it is compared against Screen.width and Screen.height.
+        Vector2 screenPosition = Camera.main.WorldToScreenPoint(this.transform.position);
         // For items, leaving through the top does not count as off-screen.
         if (IsItem)
         {
-            if (viewportPosition.y < -0 || viewportPosition.x < 0 || viewportPosition.x > Screen.width)
+            if (screenPosition.y < 0 || screenPosition.x < 0 || screenPosition.x > Screen.width)
             {
                 return true;
             }
         }
-        else if (viewportPosition.y > Screen.height || viewportPosition.y < -0 || viewportPosition.x < 0 || viewportPosition.x > Screen.width)
+        else if (screenPosition.y > Screen.height || screenPosition.y < 0 || screenPosition.x < 0 || screenPosition.x > Screen.width)
         {
             return true;
         }
