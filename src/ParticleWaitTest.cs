@@ -14,14 +14,14 @@ public class ParticleWaitTest : MonoBehaviour {
 		SpawnPool particlesPool = PoolManager.Pools[particlesPoolName];
 
 		ParticleSystem prefab = particleSystemPrefab;
-		Vector3 prefabXform = particleSystemPrefab.transform.position;
+		Vector3 prefabPos = particleSystemPrefab.transform.position;
 		Quaternion prefabRot = particleSystemPrefab.transform.rotation;
 
 		while (true)
 		{
 			yield return new WaitForSeconds(spawnInterval);
 
-			ParticleSystem emitter = particlesPool.Spawn(prefab, prefabXform, prefabRot);
+			ParticleSystem emitter = particlesPool.Spawn(prefab, prefabPos, prefabRot);
 			// IsAlive(true) includes child systems. It is polled every 3 seconds, so the next step
 			// can lag the effect's end by up to that.
 			while (emitter.IsAlive(true))
@@ -29,13 +29,13 @@ public class ParticleWaitTest : MonoBehaviour {
 				yield return new WaitForSeconds(3);
 			}
 
-			ParticleSystem p = particlesPool.Spawn(prefab, prefabXform, prefabRot);
+			ParticleSystem p = particlesPool.Spawn(prefab, prefabPos, prefabRot);
 			// The despawn is delayed 2 seconds, matching the following wait.
 			particlesPool.Despawn(p.transform, 2f);
 			yield return new WaitForSeconds(2);
 
 			// This third instance is never despawned here.
-			particlesPool.Spawn(prefab, prefabXform, prefabRot);
+			particlesPool.Spawn(prefab, prefabPos, prefabRot);
 
 		}
 

@@ -13,11 +13,11 @@ public class PlayerStats : Singleton<PlayerStats>
     {
         get
         {
-            float finishPoint = Singleton<Player>.Instance.Distance;
+            float distance = Singleton<Player>.Instance.Distance;
             float wholeDistance = Singleton<ChunkManager>.Instance.MapHeight;
 
             // Clamped to 0–1; e.g. distance 45 on a map of 90 gives 0.5.
-            return Mathf.Clamp01(finishPoint / wholeDistance);
+            return Mathf.Clamp01(distance / wholeDistance);
         }
     }
 

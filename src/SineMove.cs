@@ -26,9 +26,9 @@ public class SineMove : Radiate
 
     protected override void OnDrawGizmos()
     {
-        Vector3 target0 = new Vector3(transform.localPosition.x + TargetX, transform.localPosition.y + TargetY, transform.localPosition.z);
-        Vector3 target = target0 - transform.localPosition;
+        Vector3 targetPoint = new Vector3(transform.localPosition.x + TargetX, transform.localPosition.y + TargetY, transform.localPosition.z);
+        Vector3 target = targetPoint - transform.localPosition;
         DebugExtension.DrawArrow(transform.localPosition, target, Color.green);
-        DebugExtension.DrawArrow(target0, -target, Color.green);
+        DebugExtension.DrawArrow(targetPoint, -target, Color.green);
     }
 }
