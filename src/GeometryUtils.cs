@@ -74,11 +74,15 @@ public class GeometryUtils
     public static float NormaliseAngle180(float angle)
     {
         // Moves the angle by whole turns into -180..180, e.g. 540 gives 180 and -190 gives 170.
-        for (; angle > 180; angle -= 360)
-        { }
+        while (angle > 180)
+        {
+            angle -= 360;
+        }
 
-        for (; angle < -180; angle += 360)
-        { }
+        while (angle < -180)
+        {
+            angle += 360;
+        }
 
         return angle;
     }

@@ -299,9 +299,7 @@ public class TerrainManager : Singleton<TerrainManager>
     /// are left as they are.
     /// </summary>
     private void InsertCustomSequence() {
-        CustomSequence custom = null;
-
-        custom = customSequences[Random.Range(0, customSequences.Count)];
+        CustomSequence custom = customSequences[Random.Range(0, customSequences.Count)];
 
         // Compacts first when the sequence would not fit in the fixed keypoint array.
         if (keypoints.EndIndex + custom.keypoints.Count >= keypoints.MaxKeypoint)
